@@ -257,7 +257,7 @@ namespace ElroLio
             // check required files
             if (!File.Exists(Path.Combine(BriritorPayPath, "eplast.dbf")))
             {
-                summary.AppendFormat("- {0}\r\n", string.Format(Strings.FileNotExistExtended, "eplast.dbf", Strings.DebitAccounts));
+                summary.AppendFormat("- {0}\r\n", string.Format(Strings.FileNotExistExtended, "eplast.dbf", BriritorPayPath));
                 lblBRIRITORPayValidateMsg.Text = summary.ToString();
                 return;
             }

@@ -212,7 +212,7 @@ namespace ElroLio.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to {0} [{1}] Zahlungsempfänger angelegt.
+        ///   Looks up a localized string similar to {0} Zahlungsempfänger angelegt.
         /// </summary>
         internal static string MsgBeneficiaryCreated {
             get {
@@ -221,7 +221,7 @@ namespace ElroLio.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to &lt;{0} [{1}]: Fehler beim Anlegen des Zahlungsempfängers&gt;.
+        ///   Looks up a localized string similar to &lt;{0}: Fehler beim Anlegen des Zahlungsempfängers&gt;.
         /// </summary>
         internal static string MsgBeneficiaryCreationFailed {
             get {
@@ -230,7 +230,7 @@ namespace ElroLio.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Die Zahlungsart {0} von Zahlungsempfänger {1} konnte nicht berücksichtigt werden.
+        ///   Looks up a localized string similar to {0} Zahlungsempfänger konnten nicht berücksichtigt werden.
         /// </summary>
         internal static string MsgBeneficiaryIgnored {
             get {
@@ -293,7 +293,7 @@ namespace ElroLio.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Folgende Zeichen {&quot;.&quot;, &quot;*&quot;, &quot;%&quot;} sind im Import der BRIRITOR Pay Daten nicht erlaubt. Sie werden ersetzt.
+        ///   Looks up a localized string similar to {0} werden importiert.
         /// </summary>
         internal static string MsgImportWildcard {
             get {
@@ -302,7 +302,7 @@ namespace ElroLio.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Mandant: {0} aus Installationsverzeichnis {1}.
+        ///   Looks up a localized string similar to Mandant: {0}.
         /// </summary>
         internal static string MsgMandator {
             get {
@@ -329,7 +329,7 @@ namespace ElroLio.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to {0} {1} Zahlungen angelegt.
+        ///   Looks up a localized string similar to {0} Zahlungen angelegt.
         /// </summary>
         internal static string MsgPaymentsCreated {
             get {
@@ -338,7 +338,7 @@ namespace ElroLio.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to {0} {1} Zahlungen bereits mit Buchhaltungssoftware verknüpft.
+        ///   Looks up a localized string similar to {0} Zahlungen bereits mit Buchhaltungssoftware verknüpft.
         /// </summary>
         internal static string MsgPaymentsIgnored {
             get {
