@@ -66,6 +66,7 @@ namespace AeroWizard
       {
         button.MinimumSize = new Size(100, 26);
         button.AutoSize = true;
+        button.AutoSizeMode = AutoSizeMode.GrowAndShrink;
         buttons.Controls.Add(button);
       }
       back.Click += (s, e) => PreviousPage();

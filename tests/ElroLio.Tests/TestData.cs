@@ -2,6 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Data.SQLite;
 using System.IO;
+using Xunit;
+
+// The wizard tests share the forms' thread state and the install registry.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace ElroLio.Tests
 {
