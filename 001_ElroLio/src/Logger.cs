@@ -58,10 +58,7 @@ namespace ElroLio
         /// </summary>
         public static string GetLog(bool withDetails)
         {
-            lock (entries)
-            {
-                return string.Join(Environment.NewLine, entries.Where(x => withDetails || !x.IsDetail).Select(x => x.Text));
-            }
+            return string.Join(Environment.NewLine, entries.Where(x => withDetails || !x.IsDetail).Select(x => x.Text));
         }
 
         /// <summary>
@@ -71,18 +68,15 @@ namespace ElroLio
         {
             StringBuilder sb = new StringBuilder();
 
-            lock (entries)
+            foreach (var entry in entries)
             {
-                foreach (var entry in entries)
+                sb.AppendFormat("{0:yyyy-MM-dd HH:mm:ss} {1} {2}", entry.Time, entry.Type, entry.Text);
+                if (entry.Exception != null)
                 {
-                    sb.AppendFormat("{0:yyyy-MM-dd HH:mm:ss} {1} {2}", entry.Time, entry.Type, entry.Text);
-                    if (entry.Exception != null)
-                    {
-                        sb.AppendFormat(" [{0}]", entry.Exception.Message);
-                    }
-
-                    sb.AppendLine();
+                    sb.AppendFormat(" [{0}]", entry.Exception.Message);
                 }
+
+                sb.AppendLine();
             }
 
             return sb.ToString();
@@ -90,10 +84,7 @@ namespace ElroLio
 
         private static void Add(string message, LogType type, bool isDetail, Exception ex)
         {
-            lock (entries)
-            {
-                entries.Add(new LogEntry { Time = DateTime.Now, Type = type, Text = message, IsDetail = isDetail, Exception = ex });
-            }
+            entries.Add(new LogEntry { Time = DateTime.Now, Type = type, Text = message, IsDetail = isDetail, Exception = ex });
         }
     }
 }
