@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Drawing;
+using System.Globalization;
 using System.Windows.Forms;
 
 namespace AeroWizard
@@ -35,11 +36,20 @@ namespace AeroWizard
   /// </summary>
   public class WizardControl : Control, ISupportInitialize
   {
+    // Back, Next, Cancel and Finish in each language of the wizard; German for any other.
+    private static readonly Dictionary<string, string[]> buttonTexts = new Dictionary<string, string[]>
+    {
+      { "de", new[] { "< Zurück", "Weiter >", "Abbrechen", "Fertig stellen" } },
+      { "fr", new[] { "< Précédent", "Suivant >", "Annuler", "Terminer" } },
+      { "it", new[] { "< Indietro", "Avanti >", "Annulla", "Fine" } },
+      { "en", new[] { "< Back", "Next >", "Cancel", "Finish" } }
+    };
     private readonly Label title = new Label();
     private readonly Panel content = new Panel();
     private readonly Button back = new Button(), next = new Button(), cancel = new Button();
     private readonly Stack<WizardPage> history = new Stack<WizardPage>();
-    private string nextButtonText = "Weiter >";
+    private readonly string finishButtonText;
+    private string nextButtonText;
 
     public event EventHandler SelectedPageChanged;
 
@@ -59,9 +69,15 @@ namespace AeroWizard
       buttons.Padding = new Padding(8);
       buttons.FlowDirection = FlowDirection.RightToLeft;
       buttons.BackColor = SystemColors.Control;
-      back.Text = "< Zurück";
-      next.Text = nextButtonText;
-      cancel.Text = "Abbrechen";
+      string[] texts;
+      if (!buttonTexts.TryGetValue(CultureInfo.CurrentUICulture.TwoLetterISOLanguageName, out texts))
+      {
+        texts = buttonTexts["de"];
+      }
+      back.Text = texts[0];
+      next.Text = nextButtonText = texts[1];
+      cancel.Text = texts[2];
+      finishButtonText = texts[3];
       foreach (var button in new[] { cancel, next, back })
       {
         button.MinimumSize = new Size(100, 26);
@@ -135,7 +151,7 @@ namespace AeroWizard
       back.Enabled = page.AllowBack && history.Count > 0;
       next.Enabled = page.AllowNext;
       next.Visible = page.ShowNext;
-      next.Text = page.IsFinishPage ? "Fertig stellen" : nextButtonText;
+      next.Text = page.IsFinishPage ? finishButtonText : nextButtonText;
       cancel.Enabled = page.AllowCancel;
       cancel.Visible = page.ShowCancel;
     }
