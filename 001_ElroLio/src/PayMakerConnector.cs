@@ -325,17 +325,16 @@ namespace ElroLio
 
                         found = false;
 
-                        // Matching is an exact, case-sensitive comparison of the whole string,
-                        // while the stored value is cut to 50 characters; a longer text therefore
-                        // never matches its stored copy and is inserted again on every run.
-                        if (bookingTexts.Any() && bookingTexts.IndexOf(text1) != -1)
+                        // Matching is an exact, case-sensitive comparison with the text as it is
+                        // stored, cut to 50 characters.
+                        if (bookingTexts.Any() && bookingTexts.IndexOf(text1.Cut(50)) != -1)
                         {
                             found = true;
                             addedExits++;
                         }
 
-                        // Texts added here are not put into bookingTexts, so a duplicate inside
-                        // briritorBookingTexts is inserted twice.
+                        // Texts added here are put into bookingTexts, so a duplicate inside
+                        // briritorBookingTexts is inserted once.
                         if (!found)
                         {
                             added++;
@@ -349,6 +348,7 @@ namespace ElroLio
                             try
                             {
                                 cmd.ExecuteNonQuery();
+                                bookingTexts.Add(text.Cut(50));
                             }
                             catch (Exception ex)
                             {

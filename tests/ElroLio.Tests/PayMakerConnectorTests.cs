@@ -148,9 +148,12 @@ namespace ElroLio.Tests
         {
             Rows("INSERT INTO BookingText (BookingTextId, Text, MandatorId) VALUES (?, 'Miete', 2), (?, 'Lohn', 1)", Guid.NewGuid().ToString(), Guid.NewGuid().ToString());
 
-            conn.AddBookingTexts(new List<string> { "Miete", "Lohn", "Neu" });
+            const string longText = "Jahresbeitrag Verein für Heimatkunde und Brauchtumspflege 2020";
 
-            Assert.Equal(new[] { new object[] { "Lohn" }, new object[] { "Miete" }, new object[] { "Neu" } }, Rows("SELECT Text FROM BookingText WHERE MandatorId = 2 ORDER BY Text"));
+            conn.AddBookingTexts(new List<string> { "Miete", "Lohn", "Neu", "Neu", longText });
+            conn.AddBookingTexts(new List<string> { longText });
+
+            Assert.Equal(new[] { new object[] { longText.Substring(0, 50) }, new object[] { "Lohn" }, new object[] { "Miete" }, new object[] { "Neu" } }, Rows("SELECT Text FROM BookingText WHERE MandatorId = 2 ORDER BY Text"));
         }
     }
 }
