@@ -43,8 +43,8 @@ namespace Melbetra.SQLiteExtensions
 
         public override int Compare(string x, string y)
         {
-            // Only case is ignored; other differences still decide the order.
-            return string.Compare(x, y, CultureInfo, CompareOptions.IgnoreCase);
+            // Case and accents are ignored; other differences still decide the order.
+            return string.Compare(x, y, CultureInfo, CompareOptions.IgnoreCase | CompareOptions.IgnoreNonSpace);
         }
     }
 

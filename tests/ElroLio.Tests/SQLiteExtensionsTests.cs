@@ -38,8 +38,9 @@ namespace ElroLio.Tests
         }
 
         [Fact]
-        public void CollationsDifferOnlyByCase()
+        public void CollationsDifferByCaseAndAccents()
         {
+            Assert.Equal(new object[] { 1L, 0L }, Query("SELECT 'Bär' = 'bar' COLLATE UNACCENTED, 'Bär' = 'bar' COLLATE UTF8CS"));
             const string names = "CREATE TABLE Names (Name TEXT); INSERT INTO Names VALUES ('Bär'), ('bär'), ('Aal'), ('aal'), ('Berg'); SELECT Name FROM Names ORDER BY Name COLLATE ";
             Assert.Equal(new object[] { "Aal", "aal", "Bär", "bär", "Berg" }, Query(names + "UNACCENTED, rowid"));
             Assert.Equal(new object[] { "aal", "Aal", "bär", "Bär", "Berg" }, Query(names + "UTF8CS"));
