@@ -245,6 +245,11 @@ namespace ElroLio
                                 Logger.WriteLogMessage(string.Format(Strings.MsgAccountCreationFailed, string.IsNullOrEmpty(acc.IBAN) ? acc.AccountNumber : acc.IBAN, SelectedMandator.Id), Logger.LogType.Error, ex);
                                 throw new Exception(ex.Message);
                             }
+                            finally
+                            {
+                                cmdAccount.Dispose();
+                                cmdAccountPerMandator.Dispose();
+                            }
 
                             pmAccount = new Account();
                             pmAccount.PayMakerId = acc.PayMakerId;
@@ -354,6 +359,10 @@ namespace ElroLio
                             {
                                 Logger.WriteLogMessage(string.Format(Strings.MsgBookingtextCreationFailed, text), Logger.LogType.Error, ex);
                                 throw new Exception(ex.Message);
+                            }
+                            finally
+                            {
+                                cmd.Dispose();
                             }
                         }
                     }
@@ -574,6 +583,10 @@ namespace ElroLio
                             Logger.WriteLogMessage(string.Format(Strings.MsgPaymentCreationFailed, pmt.ToString()), Logger.LogType.Error, ex);
                             throw new Exception(ex.Message);
                         }
+                        finally
+                        {
+                            cmd.Dispose();
+                        }
                     }
 
                     Logger.WriteLogMessage(string.Format(Strings.MsgPaymentsCreated, added), Logger.LogType.Info);
@@ -718,6 +731,10 @@ namespace ElroLio
                         {
                             Logger.WriteLogMessage(string.Format(Strings.MsgBeneficiaryCreationFailed, ben.ToString()), Logger.LogType.Error, ex);
                             throw new Exception(ex.Message);
+                        }
+                        finally
+                        {
+                            cmd.Dispose();
                         }
                     }
 

@@ -110,8 +110,12 @@ namespace ElroLio
             Thread.CurrentThread.CurrentUICulture = new CultureInfo(language);
             // Clearing and re-running InitializeComponent recreates every control, reloading its
             // resources for the new culture. Any state entered on later pages is lost, which is
-            // acceptable because this is the first page.
+            // acceptable because this is the first page. The old controls and components are
+            // disposed, so their window handles and image lists are released.
+            var oldControls = Controls.Cast<Control>().ToList();
             Controls.Clear();
+            oldControls.ForEach(x => x.Dispose());
+            components?.Dispose();
             InitializeComponent();
             
             this.wizardControl.ClassicStyle = AeroWizard.WizardClassicStyle.AutoDetect;
@@ -587,6 +591,7 @@ namespace ElroLio
             chkBeneficIndirekt.Enabled = (CountBeneficIndirect > 0);
             chkBeneficPO.Enabled = (CountBeneficPo > 0);
             chkBeneficBank.Enabled = (CountBeneficBank > 0);
+            chkBeneficIban.Enabled = (CountBeneficIban > 0);
 
             chkPendingPayments.Checked = (CountPending > 0);
             chkArchivedPayments.Checked = (CountArchived > 0);
@@ -595,6 +600,7 @@ namespace ElroLio
             chkBeneficIndirekt.Checked = (CountBeneficIndirect > 0);
             chkBeneficPO.Checked = (CountBeneficPo > 0);
             chkBeneficBank.Checked = (CountBeneficBank > 0);
+            chkBeneficIban.Checked = (CountBeneficIban > 0);
         }
 
         private void wizPageSelection_Rollback(object sender, AeroWizard.WizardPageConfirmEventArgs e)

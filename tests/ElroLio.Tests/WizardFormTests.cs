@@ -215,9 +215,9 @@ namespace ElroLio.Tests
             GoToProducts(TestData.WriteSource(null), string.Empty);
             Wizard.NextPage();
             Assert.Equal("wizPageSelection", Page);
-            var boxes = new[] { "chkPendingPayments", "chkArchivedPayments", "chkBookingText", "chkBeneficEsr", "chkBeneficIndirekt", "chkBeneficPO", "chkBeneficBank" }.Select(Find<CheckBox>).ToList();
-            Assert.Equal(new[] { true, true, true, true, false, true, true }, boxes.Select(x => x.Enabled));
-            Assert.Equal(new[] { true, true, true, true, false, true, true }, boxes.Select(x => x.Checked));
+            var boxes = new[] { "chkPendingPayments", "chkArchivedPayments", "chkBookingText", "chkBeneficEsr", "chkBeneficIndirekt", "chkBeneficPO", "chkBeneficBank", "chkBeneficIban" }.Select(Find<CheckBox>).ToList();
+            Assert.Equal(new[] { true, true, true, true, false, true, true, true }, boxes.Select(x => x.Enabled));
+            Assert.Equal(new[] { true, true, true, true, false, true, true, true }, boxes.Select(x => x.Checked));
             Assert.Equal(Strings.Import, Wizard.NextButtonText);
         }
 
