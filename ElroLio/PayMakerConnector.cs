@@ -426,7 +426,7 @@ namespace ElroLio
                                 pmt.PaymentType = "0";
                                 break;
                             case "K":
-                                if (!pmt.Abroud)
+                                if (!pmt.Abroad)
                                 {
                                     pmt.PaymentType = "5";
                                     break;
@@ -559,7 +559,7 @@ namespace ElroLio
                         cmd.Parameters.AddWithValue(null, pmt.BookingText.Cut(50));
                         cmd.Parameters.AddWithValue(null, pmt.ComReference.Cut(27));
                         cmd.Parameters.AddWithValue(null, pmt.Message.Cut(120));
-                        cmd.Parameters.AddWithValue(null, pmt.Abroud);
+                        cmd.Parameters.AddWithValue(null, pmt.Abroad);
                         cmd.Parameters.AddWithValue(null, pmt.Currency.Cut(3));
                         cmd.Parameters.AddWithValue(null, pmt.Country.Cut(4));
                         cmd.Parameters.AddWithValue(null, pmt.Flag);
@@ -643,7 +643,7 @@ namespace ElroLio
                                 ben.PaymentType = 1;
                                 break;
                             case "epbank.dbf":
-                                if (!ben.Abroud)
+                                if (!ben.Abroad)
                                 {
                                     ben.PaymentType = 5;
                                     break;
@@ -714,7 +714,7 @@ namespace ElroLio
                         cmd.Parameters.AddWithValue(null, string.Empty);
                         cmd.Parameters.AddWithValue(null, ben.BookingText.Cut(50));
                         cmd.Parameters.AddWithValue(null, ben.ComReference.Cut(27));
-                        cmd.Parameters.AddWithValue(null, ben.Abroud);
+                        cmd.Parameters.AddWithValue(null, ben.Abroad);
                         cmd.Parameters.AddWithValue(null, ben.Currency.Cut(3));
                         cmd.Parameters.AddWithValue(null, ben.Country.Cut(4));
                         cmd.Parameters.AddWithValue(null, ben.Flag);

@@ -28,7 +28,7 @@ namespace ElroLio.DTO
     public string BankCity { get; set; }
     public string BookingText { get; set; }
     public string ComReference { get; set; }
-    public bool Abroud { get; set; }
+    public bool Abroad { get; set; }
     public string Currency { get; set; }
     public string Country { get; set; }
     public bool Swift { get; set; }

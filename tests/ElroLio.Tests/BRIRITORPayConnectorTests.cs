@@ -45,7 +45,7 @@ namespace ElroLio.Tests
                 Assert.Equal(2, payments.Count);
                 var p = payments[0];
                 Assert.Equal(new object[] { "CH9300762011623852957", "K", new DateTime(2020, 1, 15), new DateTime(2020, 1, 16), 99.95m, "DE89370400440532013000", 700, Payment.ChargeBearerCode.OUR, true, true, false },
-                    new object[] { p.AccountNumber, p.PaymentType, p.DueDate, p.Archived, p.Amount, p.CreditorAccount, p.BankIid, p.ChargeBearer, p.Abroud, p.Swift, p.Salary });
+                    new object[] { p.AccountNumber, p.PaymentType, p.DueDate, p.Archived, p.Amount, p.CreditorAccount, p.BankIid, p.ChargeBearer, p.Abroad, p.Swift, p.Salary });
                 Assert.Null(payments[1].Archived);
                 Assert.Null(payments[1].BankIid);
                 Assert.Null(payments[1].ChargeBearer);
@@ -54,7 +54,7 @@ namespace ElroLio.Tests
                 Assert.Equal(new[] { "Miete März" }, conn.GetBookingTexts("epbuch.dbf", "Geheim"));
 
                 var beneficiary = Assert.Single(conn.GetBeneficiaries("epbank.dbf", "Geheim"));
-                Assert.Equal(new object[] { "DE89370400440532013000", "Köln", true }, new object[] { beneficiary.CreditorAccount, beneficiary.CreditorCity, beneficiary.Abroud });
+                Assert.Equal(new object[] { "DE89370400440532013000", "Köln", true }, new object[] { beneficiary.CreditorAccount, beneficiary.CreditorCity, beneficiary.Abroad });
             }
         }
 

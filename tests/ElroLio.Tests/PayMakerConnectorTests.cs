@@ -93,7 +93,7 @@ namespace ElroLio.Tests
             payments[3].CreditorAccount = "CH56 0483-5";
             foreach (var p in payments.Skip(4).Take(3))
             {
-                p.Abroud = true;
+                p.Abroad = true;
                 p.Swift = true;
                 p.Currency = "EUR";
                 p.CreditorAccount = "DE89 3704 0044 0532 0130 00";
@@ -128,7 +128,7 @@ namespace ElroLio.Tests
             conn.AddBeneficiaries(new List<Beneficiary> { beneficiary("80-5-5", "3-4") }, "eppkonto.dbf");
             conn.AddBeneficiaries(new List<Beneficiary> { beneficiary("CH56 0483 5", "12-34") }, "epbank.dbf");
             var abroad = beneficiary("DE89 3704 0044 0532 0130 00", "56-78");
-            abroad.Abroud = true;
+            abroad.Abroad = true;
             conn.AddBeneficiaries(new List<Beneficiary> { abroad }, "epbank.dbf");
             conn.AddBeneficiaries(new List<Beneficiary> { beneficiary("IPI-1", string.Empty) }, "epipi.dbf");
 
