@@ -20,7 +20,6 @@ namespace ElroLio
     {
         ProgressBar prgBar;
         Label lblState;
-        IEnumerable<object> pmtList;
 
         #region Properties
 
@@ -97,7 +96,7 @@ namespace ElroLio
             {
                 ResetProgressBar(accList.Count);
                 int added = 0;
-                int addedExits = 0;
+                int existing = 0;
 
                 using (SQLiteConnection cnn = new SQLiteConnection(ConnectionString))
                 {
@@ -164,7 +163,6 @@ namespace ElroLio
                         Logger.WriteLogDetails(string.Format("Total accounts in PayMaker: {0}", PayMakerAccounts.Count()), Logger.LogType.Info);
                     }
 
-                    pmAccount = new Account();
                     foreach (var acc in accList)
                     {
                         StepProgressBar();
@@ -187,7 +185,7 @@ namespace ElroLio
                                 mRec.AccountNumber = acc.AccountNumber.ReplaceSpecialSigns();
                                 mRec.State = acc.State;
 
-                                addedExits++;
+                                existing++;
                             }
                         }
 
@@ -264,7 +262,7 @@ namespace ElroLio
                     }
 
                     Logger.WriteLogMessage(string.Format(Strings.MsgAccountsCreated, added), Logger.LogType.Info);
-                    Logger.WriteLogMessage(string.Format(Strings.MsgAccountsExists, addedExits), Logger.LogType.Info);
+                    Logger.WriteLogMessage(string.Format(Strings.MsgAccountsExists, existing), Logger.LogType.Info);
 
                     cnn.Close();
                 }
@@ -288,7 +286,7 @@ namespace ElroLio
                 ResetProgressBar(briritorBookingTexts.Count);
                 bool found = false;
                 int added = 0;
-                int addedExits = 0;
+                int existing = 0;
 
                 bookingTexts = new List<string>();
 
@@ -301,7 +299,6 @@ namespace ElroLio
                     #region Read PayMaker booking texts
 
                     StringBuilder sbSql = new StringBuilder();
-                    string text = string.Empty;
 
                     sbSql.Append("SELECT BookingTextId, Text, MandatorId ");
                     sbSql.Append("FROM BookingText ");
@@ -324,7 +321,7 @@ namespace ElroLio
 
                     #endregion
 
-                    foreach (var text1 in briritorBookingTexts)
+                    foreach (var text in briritorBookingTexts)
                     {
                         StepProgressBar();
 
@@ -332,10 +329,10 @@ namespace ElroLio
 
                         // Matching is an exact, case-sensitive comparison with the text as it is
                         // stored, cut to 50 characters.
-                        if (bookingTexts.Any() && bookingTexts.IndexOf(text1.Cut(50)) != -1)
+                        if (bookingTexts.Any() && bookingTexts.IndexOf(text.Cut(50)) != -1)
                         {
                             found = true;
-                            addedExits++;
+                            existing++;
                         }
 
                         // Texts added here are put into bookingTexts, so a duplicate inside
@@ -343,7 +340,6 @@ namespace ElroLio
                         if (!found)
                         {
                             added++;
-                            text = text1;
 
                             SQLiteCommand cmd = new SQLiteCommand("INSERT INTO BookingText (BookingTextId, Text, MandatorId) VALUES (?,?,?)", cnn);
                             cmd.Parameters.AddWithValue(null, Guid.NewGuid().ToString());
@@ -368,7 +364,7 @@ namespace ElroLio
                     }
 
                     Logger.WriteLogMessage(string.Format(Strings.MsgBookingtextCreated, added), Logger.LogType.Info);
-                    Logger.WriteLogMessage(string.Format(Strings.MsgBookingtextExists, addedExits), Logger.LogType.Info);
+                    Logger.WriteLogMessage(string.Format(Strings.MsgBookingtextExists, existing), Logger.LogType.Info);
 
                     cnn.Close();
                 }

@@ -124,12 +124,11 @@ namespace ElroLio.Connector
 
       // Init 
       int response = 0;
-      StringBuilder lpszIBAN = new StringBuilder(BufferSize); ;
+      StringBuilder lpszIBAN = new StringBuilder(BufferSize);
       // BC, PC and reserved outputs are requested but never read.
       StringBuilder pszBC = new StringBuilder(32);
       StringBuilder pszPC = new StringBuilder(32);
       StringBuilder pszReserved = new StringBuilder(32);
-      StringBuilder lpszReserved = new StringBuilder(32);
 
       // The memory address of the method
       IntPtr methodPointer = IntPtr.Zero;

@@ -1,8 +1,5 @@
 using System;
 using System.Collections;
-using System.Runtime;
-using System.Runtime.CompilerServices;
-using System.Runtime.InteropServices;
 
 namespace PayMaker32Interface
 {
