@@ -625,20 +625,20 @@ namespace ElroLio
 
                         switch (fileName)
                         {
-                            case "epesrtn.dbf":
+                            case Constants.FileNameBeneficEsr:
                                 ben.PaymentType = 0;
                                 break;
-                            case "epesrend.dbf":
+                            case Constants.FileNameBeneficIndirect:
                                 // For type 6 the legacy account moves to BankAccount, and the
                                 // creditor account becomes a fixed run of 14 zeros.
                                 ben.PaymentType = 6;
                                 ben.BankAccount = ben.CreditorAccount;
                                 ben.CreditorAccount = "00000000000000";
                                 break;
-                            case "eppkonto.dbf":
+                            case Constants.FileNameBeneficPO:
                                 ben.PaymentType = 1;
                                 break;
-                            case "epbank.dbf":
+                            case Constants.FileNameBeneficBank:
                                 if (!ben.Abroad)
                                 {
                                     ben.PaymentType = 5;
@@ -658,7 +658,7 @@ namespace ElroLio
                                 }
                                 break;
 
-                            case "epipi.dbf":
+                            case Constants.FileNameBeneficIpi:
                                 ignored++;
                                 Logger.WriteLogDetails(string.Format("Not supported beneficiary type 'IPI' [{0}]", ben.ToString()), Logger.LogType.Warning);
                                 continue;

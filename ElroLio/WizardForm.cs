@@ -259,9 +259,9 @@ namespace ElroLio
             }
 
             // check required files
-            if (!File.Exists(Path.Combine(BriritorPayPath, "eplast.dbf")))
+            if (!File.Exists(Path.Combine(BriritorPayPath, Constants.FileNameDebitAccounts)))
             {
-                summary.AppendFormat("- {0}\r\n", string.Format(Strings.FileNotExistExtended, "eplast.dbf", BriritorPayPath));
+                summary.AppendFormat("- {0}\r\n", string.Format(Strings.FileNotExistExtended, Constants.FileNameDebitAccounts, BriritorPayPath));
                 lblBRIRITORPayValidateMsg.Text = summary.ToString();
                 return;
             }
@@ -272,7 +272,7 @@ namespace ElroLio
 
                 // The accounts table is counted before the password check. That check runs only
                 // when a password was entered, so an empty password skips it.
-                CountAccounts = conn.RecordCount("eplast.dbf", BriritorPayPassword);
+                CountAccounts = conn.RecordCount(Constants.FileNameDebitAccounts, BriritorPayPassword);
 
                 // check if password is set and password is correct
                 if (!string.IsNullOrEmpty(BriritorPayPassword) && !conn.CheckPassword(BriritorPayPassword))
@@ -297,52 +297,52 @@ namespace ElroLio
 
                 // Optional tables whose file is missing keep a count of 0, which later disables
                 // and clears their checkbox.
-                if (File.Exists(Path.Combine(BriritorPayPath, "epopen.dbf")))
+                if (File.Exists(Path.Combine(BriritorPayPath, Constants.FileNamePendingPayments)))
                 {
                     // set BRIRITORPay table to count pending payments
-                    CountPending = conn.RecordCount("epopen.dbf", BriritorPayPassword);
+                    CountPending = conn.RecordCount(Constants.FileNamePendingPayments, BriritorPayPassword);
                     summary.AppendFormat("- {0}: {1}\r\n", Strings.PendingPayments, CountPending);
                 }
 
-                if (File.Exists(Path.Combine(BriritorPayPath, "eparchiv.dbf")))
+                if (File.Exists(Path.Combine(BriritorPayPath, Constants.FileNameArchivedPayments)))
                 {
-                    CountArchived = conn.RecordCount("eparchiv.dbf", BriritorPayPassword);
+                    CountArchived = conn.RecordCount(Constants.FileNameArchivedPayments, BriritorPayPassword);
                     summary.AppendFormat("- {0}: {1}\r\n", Strings.ArchivedPayments, CountArchived);
                 }
 
-                if (File.Exists(Path.Combine(BriritorPayPath, "epbuch.dbf")))
+                if (File.Exists(Path.Combine(BriritorPayPath, Constants.FileNameBookingTexts)))
                 {
-                    CountBookingTexts = conn.RecordCount("epbuch.dbf", BriritorPayPassword);
+                    CountBookingTexts = conn.RecordCount(Constants.FileNameBookingTexts, BriritorPayPassword);
                     summary.AppendFormat("- {0}: {1}\r\n", Strings.BookingTexts, CountBookingTexts);
                 }
 
-                if (File.Exists(Path.Combine(BriritorPayPath, "epesrtn.dbf")))
+                if (File.Exists(Path.Combine(BriritorPayPath, Constants.FileNameBeneficEsr)))
                 {
-                    CountBeneficEsr = conn.RecordCount("epesrtn.dbf", BriritorPayPassword);
+                    CountBeneficEsr = conn.RecordCount(Constants.FileNameBeneficEsr, BriritorPayPassword);
                     summary.AppendFormat("- {0}: {1}\r\n", Strings.BeneficiariesEsr, CountBeneficEsr);
                 }
 
-                if (File.Exists(Path.Combine(BriritorPayPath, "epesrend.dbf")))
+                if (File.Exists(Path.Combine(BriritorPayPath, Constants.FileNameBeneficIndirect)))
                 {
-                    CountBeneficIndirect = conn.RecordCount("epesrend.dbf", BriritorPayPassword);
+                    CountBeneficIndirect = conn.RecordCount(Constants.FileNameBeneficIndirect, BriritorPayPassword);
                     summary.AppendFormat("- {0}: {1}\r\n", Strings.BeneficiariesIndirect, CountBeneficIndirect);
                 }
 
-                if (File.Exists(Path.Combine(BriritorPayPath, "eppkonto.dbf")))
+                if (File.Exists(Path.Combine(BriritorPayPath, Constants.FileNameBeneficPO)))
                 {
-                    CountBeneficPo = conn.RecordCount("eppkonto.dbf", BriritorPayPassword);
+                    CountBeneficPo = conn.RecordCount(Constants.FileNameBeneficPO, BriritorPayPassword);
                     summary.AppendFormat("- {0}: {1}\r\n", Strings.BeneficiariesPO, CountBeneficPo);
                 }
 
-                if (File.Exists(Path.Combine(BriritorPayPath, "epbank.dbf")))
+                if (File.Exists(Path.Combine(BriritorPayPath, Constants.FileNameBeneficBank)))
                 {
-                    CountBeneficBank = conn.RecordCount("epbank.dbf", BriritorPayPassword);
+                    CountBeneficBank = conn.RecordCount(Constants.FileNameBeneficBank, BriritorPayPassword);
                     summary.AppendFormat("- {0}: {1}\r\n", Strings.BeneficiariesBank, CountBeneficBank);
                 }
 
-                if (File.Exists(Path.Combine(BriritorPayPath, "epipi.dbf")))
+                if (File.Exists(Path.Combine(BriritorPayPath, Constants.FileNameBeneficIpi)))
                 {
-                    CountBeneficIban = conn.RecordCount("epipi.dbf", BriritorPayPassword);
+                    CountBeneficIban = conn.RecordCount(Constants.FileNameBeneficIpi, BriritorPayPassword);
                     summary.AppendFormat("- {0}: {1}\r\n", Strings.BeneficiariesIpi, CountBeneficIban);
                 }
 
@@ -680,7 +680,7 @@ namespace ElroLio
                     pmConn.SelectedMandator = SelectedMandator;
                     Logger.WriteLogMessage(string.Format(Strings.MsgMandator, pmConn.SelectedMandator.Name));
 
-                    var accounts = briritorConn.GetAccounts("eplast.dbf", BriritorPayPassword);
+                    var accounts = briritorConn.GetAccounts(Constants.FileNameDebitAccounts, BriritorPayPassword);
 
                     // The sub-progress is shown only once the source read is done, since the
                     // connector drives prgSub and lblProgressSub while adding.
@@ -701,7 +701,7 @@ namespace ElroLio
                         Logger.WriteLogMessage(string.Format(Strings.MsgImportWildcard, chkPendingPayments.Text));
 
                         StepProgressMain(chkPendingPayments.Text); // Offene Zahlungen
-                        payList = briritorConn.GetPayments("epopen.dbf", BriritorPayPassword);
+                        payList = briritorConn.GetPayments(Constants.FileNamePendingPayments, BriritorPayPassword);
                         pmConn.AddPayments(payList);
                     }
 
@@ -714,7 +714,7 @@ namespace ElroLio
                         Logger.WriteLogMessage(string.Format(Strings.MsgImportWildcard, chkArchivedPayments.Text));
 
                         StepProgressMain(chkArchivedPayments.Text); // Archivierte Zahlungen
-                        payList = briritorConn.GetPayments("eparchiv.dbf", BriritorPayPassword);
+                        payList = briritorConn.GetPayments(Constants.FileNameArchivedPayments, BriritorPayPassword);
                         pmConn.AddPayments(payList);
                     }
 
@@ -728,7 +728,7 @@ namespace ElroLio
 
                         StepProgressMain(chkBookingText.Text); // Buchungstexte
 
-                        var bookText = briritorConn.GetBookingTexts("epbuch.dbf", BriritorPayPassword);
+                        var bookText = briritorConn.GetBookingTexts(Constants.FileNameBookingTexts, BriritorPayPassword);
                         pmConn.AddBookingTexts(bookText);
                     }
 
@@ -742,10 +742,10 @@ namespace ElroLio
                         Logger.WriteLogMessage(string.Format(Strings.MsgImportWildcard, chkBeneficEsr.Text));
 
                         StepProgressMain(chkBeneficEsr.Text); // ESR-Begünstigte
-                        beneList = briritorConn.GetBeneficiaries("epesrtn.dbf", BriritorPayPassword);
+                        beneList = briritorConn.GetBeneficiaries(Constants.FileNameBeneficEsr, BriritorPayPassword);
                         // The source table name is passed along so the connector can tell the
                         // beneficiary kinds apart.
-                        pmConn.AddBeneficiaries(beneList, "epesrtn.dbf");
+                        pmConn.AddBeneficiaries(beneList, Constants.FileNameBeneficEsr);
                     }
 
                     if (chkBeneficIndirekt.Checked && CountBeneficIndirect > 0)
@@ -753,8 +753,8 @@ namespace ElroLio
                         Logger.WriteLogMessage(string.Format(Strings.MsgImportWildcard, chkBeneficIndirekt.Text));
 
                         StepProgressMain(chkBeneficIndirekt.Text); // indirekte ESR-Begünstigte
-                        beneList = briritorConn.GetBeneficiaries("epesrend.dbf", BriritorPayPassword);
-                        pmConn.AddBeneficiaries(beneList, "epesrend.dbf");
+                        beneList = briritorConn.GetBeneficiaries(Constants.FileNameBeneficIndirect, BriritorPayPassword);
+                        pmConn.AddBeneficiaries(beneList, Constants.FileNameBeneficIndirect);
                     }
 
                     if (chkBeneficPO.Checked && CountBeneficPo > 0)
@@ -762,8 +762,8 @@ namespace ElroLio
                         Logger.WriteLogMessage(string.Format(Strings.MsgImportWildcard, chkBeneficPO.Text));
 
                         StepProgressMain(chkBeneficPO.Text); // PO-Begünstigte
-                        beneList = briritorConn.GetBeneficiaries("eppkonto.dbf", BriritorPayPassword);
-                        pmConn.AddBeneficiaries(beneList, "eppkonto.dbf");
+                        beneList = briritorConn.GetBeneficiaries(Constants.FileNameBeneficPO, BriritorPayPassword);
+                        pmConn.AddBeneficiaries(beneList, Constants.FileNameBeneficPO);
                     }
 
                     if (chkBeneficBank.Checked && CountBeneficBank > 0)
@@ -771,8 +771,8 @@ namespace ElroLio
                         Logger.WriteLogMessage(string.Format(Strings.MsgImportWildcard, chkBeneficBank.Text));
 
                         StepProgressMain(chkBeneficBank.Text); // Bank-Begünstigte
-                        beneList = briritorConn.GetBeneficiaries("epbank.dbf", BriritorPayPassword);
-                        pmConn.AddBeneficiaries(beneList, "epbank.dbf");
+                        beneList = briritorConn.GetBeneficiaries(Constants.FileNameBeneficBank, BriritorPayPassword);
+                        pmConn.AddBeneficiaries(beneList, Constants.FileNameBeneficBank);
                     }
 
                     if (chkBeneficIban.Checked && CountBeneficIban > 0)
@@ -780,8 +780,8 @@ namespace ElroLio
                         Logger.WriteLogMessage(string.Format(Strings.MsgImportWildcard, chkBeneficIban.Text));
 
                         StepProgressMain(chkBeneficIban.Text); // IBAN-Begünstigte
-                        beneList = briritorConn.GetBeneficiaries("epipi.dbf", BriritorPayPassword);
-                        pmConn.AddBeneficiaries(beneList, "epipi.dbf");
+                        beneList = briritorConn.GetBeneficiaries(Constants.FileNameBeneficIpi, BriritorPayPassword);
+                        pmConn.AddBeneficiaries(beneList, Constants.FileNameBeneficIpi);
                     }
                     #endregion
                 }
